@@ -391,7 +391,7 @@ namespace QUAVENOR
             string sPathSet = "";
             SB.Append(@"<?xml version=""1.0"" encoding=""utf-8""?>");
             SB.Append("\r\n<ORASITSMidi>");
-            SB.Append("\r\n\t" + "<NODelete>" + iDelKey.ToString() + "</NODelete>");
+            SB.Append("\r\n\t" + "<NODelete>" + (1 - iDelKey).ToString() + "</NODelete>");
             SB.Append("\r\n\t" + "<MakeEU>" + iDDDSave.ToString() + "</MakeEU>");
             SB.Append("\r\n\t" + "<WaitByFile>" + iWaitByFile.ToString() + "</WaitByFile>");
             SB.Append("\r\n\t" + "<WaitByThread>" + iWaitByThread.ToString() + "</WaitByThread>");
@@ -701,10 +701,6 @@ namespace QUAVENOR
                 strCol = "0|0|0";
                 sMeld = "";
                 iRet = oDMidi.SetLight(iColStat, strCol, ref sMeld);
-
-                // This assignment means the delete step runs on every pass, whatever NODelete set
-                // in ReadSettings.
-                iDelKey = 1;
 
                 if (iDelKey == 1)
                 {
