@@ -517,23 +517,18 @@ namespace QUAVENOR
                     break;
                 case 4:
                     PBWork.Tag = 0;
-                    // The bar only advances while a picture is selected. With iRunBild 0 it stays
-                    // where it is.
-                    if (iRunBild != 0)
+                    uint u = Convert.ToUInt32(PBWork.Value);
+                    u++;
+                    // The value wraps before it reaches Maximum, so it never runs past the
+                    // end. With Maximum 100, 98 becomes 99, and then 99 becomes 1 instead of
+                    // 100.
+                    if ((long)u >= PBWork.Maximum)
                     {
-                        uint u = Convert.ToUInt32(PBWork.Value);
-                        u++;
-                        // The value wraps before it reaches Maximum, so it never runs past the
-                        // end. With Maximum 100, 98 becomes 99, and then 99 becomes 1 instead of
-                        // 100.
-                        if ((long)u >= PBWork.Maximum)
-                        {
-                            u = 1;
-                        } // end if ((long)u >= PBWork.Maximum)
+                        u = 1;
+                    } // end if ((long)u >= PBWork.Maximum)
 
-                        PBWork.Value = Convert.ToInt32(u);
-                        PBWork.Refresh();
-                    } // end if (iRunBild != 0)
+                    PBWork.Value = Convert.ToInt32(u);
+                    PBWork.Refresh();
                     LORASI.ForeColor = mc_YellowD;
                     LORASI.Refresh();
                     break;
