@@ -77,6 +77,7 @@ namespace QUAVENOR
             this.beendenToolStripMenuItem1.Name = "beendenToolStripMenuItem1";
             this.beendenToolStripMenuItem1.Size = new System.Drawing.Size(120, 22);
             this.beendenToolStripMenuItem1.Text = "Beenden";
+            this.beendenToolStripMenuItem1.Click += new System.EventHandler(this.beendenToolStripMenuItem_Click);
             // 
             // butEXIT
             // 
