@@ -42,6 +42,8 @@ namespace QUAVENOR
             dtProg.Columns.Add("Meld");
         }
 
+        // RunWork writes dtProg on THWork while the timer reads and clears it on the UI thread, so
+        // the timer and the worker touch it only under lock (dtProg).
         public System.Data.DataTable dtProg = new DataTable();
         private string sProgVersion = "";
         private string sDLLVersion = "";
@@ -479,7 +481,7 @@ namespace QUAVENOR
                 case 0:
                     try
                     {
-                        dtProg.Rows.Clear();
+                        lock (dtProg) { dtProg.Rows.Clear(); } // end lock (dtProg)
                         PBoxKard.Visible = false; // !!! 006005
                         pBoxKey.Visible = false;
                     } // end try
@@ -630,11 +632,11 @@ namespace QUAVENOR
                 strCol = "0|0|0";
                 sMeld = "";
                 iRet = oDMidi.SetLight(iColStat, strCol, ref sMeld);
-                dtProg.Rows.Clear();
+                lock (dtProg) { dtProg.Rows.Clear(); } // end lock (dtProg)
                 SB.Clear();
                 SB.Append("Suche Key/Ida oder karte in TS Midi\r\n");
                 SB.Append("Simulation Lese/Save Zeit 2000 MS\r\n");
-                dtProg.Rows.Add(SB.ToString());
+                lock (dtProg) { dtProg.Rows.Add(SB.ToString()); } // end lock (dtProg)
                 QuavenorDoEvents(2000);
 
                 // ---------------------------------
@@ -663,7 +665,7 @@ namespace QUAVENOR
                 } // end if (bRunWork == false) // !!! Prüfung aus Thread raus
 
                 sDummy = "";
-                dtProg.Rows.Clear();
+                lock (dtProg) { dtProg.Rows.Clear(); } // end lock (dtProg)
 
                 // ---------------------------------
                 // ReadSaveKeyFile
@@ -687,7 +689,7 @@ namespace QUAVENOR
                 SB.Append("Lese Key/Ida in TS Midi\r\n");
                 SB.Append("Save Data von Key/Ida \r\n");
                 SB.Append("Simulation Lese/Save Zeit 2000 MS\r\n");
-                dtProg.Rows.Add(SB.ToString());
+                lock (dtProg) { dtProg.Rows.Add(SB.ToString()); } // end lock (dtProg)
                 QuavenorDoEvents(2000);
 
                 
@@ -707,7 +709,7 @@ namespace QUAVENOR
                     iRet = oDMidi.DeleteFileOfKey(iDummy2, ref sMeld);
                 } // end if (iDelKey == 1)
 
-                dtProg.Rows.Add("Key gelesen");
+                lock (dtProg) { dtProg.Rows.Add("Key gelesen"); } // end lock (dtProg)
                 QuavenorDoEvents(500);
 
                 if (bRunWork == false)
@@ -715,7 +717,7 @@ namespace QUAVENOR
                     break; // while;
                 } // end if (bRunWork == false)
 
-                dtProg.Rows.Clear();
+                lock (dtProg) { dtProg.Rows.Clear(); } // end lock (dtProg)
                 iColStat = 3;
                 strCol = "0|0|0";
                 sMeld = "";
@@ -728,7 +730,7 @@ namespace QUAVENOR
                     break; // while;
                 } // end if (bRunWork == false)
 
-                dtProg.Rows.Clear();
+                lock (dtProg) { dtProg.Rows.Clear(); } // end lock (dtProg)
 
                 // ---------------------------------
                 // IsCardPresent
@@ -759,7 +761,7 @@ namespace QUAVENOR
                 SB.Append("Lese Karte in TS Midi\r\n");
                 SB.Append("Save Data von Karte \r\n");
                 SB.Append("Simulation Lese/Save Zeit 2000 MS\r\n");
-                dtProg.Rows.Add(SB.ToString());
+                lock (dtProg) { dtProg.Rows.Add(SB.ToString()); } // end lock (dtProg)
                 QuavenorDoEvents(2000);
 
                 iColStat = 2;
@@ -767,7 +769,7 @@ namespace QUAVENOR
                 sMeld = "";
                 iRet = oDMidi.SetLight(iColStat, strCol, ref sMeld);
 
-                dtProg.Rows.Add("Karte gelesen");
+                lock (dtProg) { dtProg.Rows.Add("Karte gelesen"); } // end lock (dtProg)
                 QuavenorDoEvents(500);
 
                 if (bRunWork == false)
@@ -775,7 +777,7 @@ namespace QUAVENOR
                     break; // while;
                 } // end if (bRunWork == false)
 
-                dtProg.Rows.Clear();
+                lock (dtProg) { dtProg.Rows.Clear(); } // end lock (dtProg)
                 iColStat = 3;
                 strCol = "0|0|0";
                 sMeld = "";
@@ -784,7 +786,7 @@ namespace QUAVENOR
                 SB.Clear();
                 SB.Append("Wait for Next\r\n");
                 SB.Append("Simulation Wait Zeit 2000 MS\r\n");
-                dtProg.Rows.Add(SB.ToString());
+                lock (dtProg) { dtProg.Rows.Add(SB.ToString()); } // end lock (dtProg)
                 QuavenorDoEvents(2000);
                 if (bRunWork == false)
                 {
@@ -832,15 +834,18 @@ namespace QUAVENOR
             sMeldung = "";
             try
             {
-                // The loop counts down from the end, so the row added last is shown first.
-                for (int i = dtProg.Rows.Count - 1; i >= 0; i--)
+                lock (dtProg)
                 {
-                    if (sMeldung.Length > 0)
+                    // The loop counts down from the end, so the row added last is shown first.
+                    for (int i = dtProg.Rows.Count - 1; i >= 0; i--)
                     {
-                        sMeldung += "\r\n";
-                    } // end if (sMeldung.Length > 0)
-                    sMeldung += dtProg.Rows[i]["Meld"].ToString();
-                } // end for (int i = dtProg.Rows.Count - 1; i >= 0; i--)
+                        if (sMeldung.Length > 0)
+                        {
+                            sMeldung += "\r\n";
+                        } // end if (sMeldung.Length > 0)
+                        sMeldung += dtProg.Rows[i]["Meld"].ToString();
+                    } // end for (int i = dtProg.Rows.Count - 1; i >= 0; i--)
+                } // end lock (dtProg)
             } // end try
             catch
             { } // end catch

@@ -1,4 +1,7 @@
 using System;
+using System.Data;
+using System.Linq;
+using System.Threading;
 using System.Drawing;
 using System.Windows.Forms;
 using Xunit;
@@ -14,6 +17,15 @@ namespace QUAVENOR.Tests
             FFenmeTix f = Station.Show();
             try
             {
+                // While the UI thread holds the message table, the worker leaves it as it is.
+                Func<string> rows = () => string.Join("|", f.dtProg.Rows.Cast<DataRow>().Select(r => r["Meld"]));
+                lock (f.dtProg)
+                {
+                    string sRows = rows();
+                    Thread.Sleep(2500);
+                    Assert.Equal(sRows, rows());
+                }
+
                 f.bRunWork = false;
                 Assert.True(Station.PumpUntil(() => !f.bisRunWork, 10000));
                 ProgressBar pb = (ProgressBar)f.Controls["PBWork"];
