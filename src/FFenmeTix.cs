@@ -53,8 +53,8 @@ namespace QUAVENOR
 
         public string sDummy = "";
 
-        public string sWordDir = @"C:\GARTENIA\Daten\Container";
-        public string sWordDirEU = @"C:\GARTENIA\Daten\Container\EU";
+        public string sContainerDir = @"C:\GARTENIA\Daten\Container";
+        public string sContainerDirEU = @"C:\GARTENIA\Daten\Container\EU";
 
         public string sSettingsFile = @"C:\GARTENIA\Settings\QUAVENOR_TSMidi.xml";
         public int iDelKey = 1;
@@ -255,24 +255,24 @@ namespace QUAVENOR
             objVal1 = @"C:\GARTENIA\Daten\Container";
             try
             {
-                sWordDir = Registry.GetValue(sKey, sName1, objVal1).ToString();
+                sContainerDir = Registry.GetValue(sKey, sName1, objVal1).ToString();
             } // end try
             catch
             {
-                sWordDir = "C:\\GARTENIA\\Daten\\Container";
+                sContainerDir = "C:\\GARTENIA\\Daten\\Container";
             } // end catch
 
             // A configured path that does not exist falls back to the fixed default. The EU
             // subfolder is then created under whichever path is used.
-            if (!Directory.Exists(sWordDir))
+            if (!Directory.Exists(sContainerDir))
             {
-                sWordDir = @"C:\GARTENIA\Daten\Container";
-            } // end if (!Directory.Exists(sWordDir))
-            sWordDirEU = Path.Combine(sWordDir, "EU"); // !!! 008012
-            if (!Directory.Exists(sWordDirEU))
+                sContainerDir = @"C:\GARTENIA\Daten\Container";
+            } // end if (!Directory.Exists(sContainerDir))
+            sContainerDirEU = Path.Combine(sContainerDir, "EU"); // !!! 008012
+            if (!Directory.Exists(sContainerDirEU))
             {
-                Directory.CreateDirectory(sWordDirEU);
-            } // end if (!Directory.Exists(sWordDirEU))
+                Directory.CreateDirectory(sContainerDirEU);
+            } // end if (!Directory.Exists(sContainerDirEU))
 
             sKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\WOW6432Node\QUAVENOR\TachoStationMidi";
             sName1 = "Settings";
@@ -677,7 +677,7 @@ namespace QUAVENOR
                 int iKeyType = 0;
                 string strBinPath = "";
                 sMeld = "";
-                iRet = oDMidi.ReadSaveKeyFile(iDummy2, iSecLevel, sWordDir, ref strPathDatafile, ref intResumeMode, ref sTachographType1, ref iKeyType, ref strBinPath, ref sMeld);
+                iRet = oDMidi.ReadSaveKeyFile(iDummy2, iSecLevel, sContainerDir, ref strPathDatafile, ref intResumeMode, ref sTachographType1, ref iKeyType, ref strBinPath, ref sMeld);
 
                 iColStat = 4;
                 strCol = "0|0|0";
@@ -754,7 +754,7 @@ namespace QUAVENOR
                 sTachographType1 = "";
                 iKeyType = 0;
                 sMeld = "";
-                iRet = oDMidi.ReadSaveCardFile(iSecLevel, sWordDir, ref strPathDatafile, ref intResumeMode, ref sTachographType1, ref iKeyType, ref sMeld);
+                iRet = oDMidi.ReadSaveCardFile(iSecLevel, sContainerDir, ref strPathDatafile, ref intResumeMode, ref sTachographType1, ref iKeyType, ref sMeld);
 
                 SB.Clear();
                 SB.Append("Found Karte TS Midi\r\n");
@@ -889,7 +889,7 @@ namespace QUAVENOR
             sErg = "";
             int iKeyIndex = 0; // int
             int iSecLevel = 5; // int
-            string sProgamPath = sWordDir; // string
+            string sProgamPath = sContainerDir; // string
             string sCardNumber = ""; // string
             int iReadSucceeded = 0; // int 0 = failed, 1 = succeeded
             int iTachographType = 0; //0 := normal tachograph, 1 := tachograph in case of vehicle unit
@@ -913,7 +913,7 @@ namespace QUAVENOR
 
             sErg = "";
             iSecLevel = 5; // int
-            sProgamPath = sWordDir; // string
+            sProgamPath = sContainerDir; // string
             string sTachCardVU = ""; // string
             int iCardReadSucceeded = 0; // int 0 = failed, 1 = succeeded
 

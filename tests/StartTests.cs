@@ -46,7 +46,7 @@ namespace QUAVENOR.Tests
             Station.SetRegistry(Path.Combine(Station.sRoot, "missing"), "7");
             f = Station.Show();
             Assert.DoesNotContain("Behörde", f.Text);
-            Assert.Equal(@"C:\GARTENIA\Daten\Container", f.sWordDir);
+            Assert.Equal(@"C:\GARTENIA\Daten\Container", f.sContainerDir);
             Station.Close(f);
         }
 
