@@ -120,7 +120,7 @@ namespace QUAVENOR
 
             // ProductVersion is used in the title and compared with the DLL version just below.
             sAppPath = Path.GetDirectoryName(Application.ExecutablePath);
-            sProgVersion = Application.ProductVersion.ToString();
+            sProgVersion = Application.ProductVersion;
             this.Text = this.Text + " [" + sProgVersion + "]";
             if (iSecLevel == 10)
             {
@@ -450,7 +450,6 @@ namespace QUAVENOR
         {
             sDummy = "";
             int iRet = 0;
-            sDummy = "";
             timColor.Interval = 200; // !!! 006008
             switch (iRunBild)
             {
@@ -473,8 +472,8 @@ namespace QUAVENOR
             } // end switch (iRunBild)
 
             // The timer is off while the controls are updated. RefMeldung pumps messages, and with
-            // the timer still on a queued Tick could run this handler again inside itself. Line
-            // 531 turns it back on.
+            // the timer still on a queued Tick could run this handler again inside itself. The
+            // end of this handler turns it back on.
             timColor.Enabled = false;
             switch (iColStat)
             {
@@ -495,7 +494,7 @@ namespace QUAVENOR
                     break;
                 case 1:
                     PBWork.Tag = 0;
-                    PBWork.Value = Convert.ToInt32(PBWork.Maximum);
+                    PBWork.Value = PBWork.Maximum;
                     PBWork.Refresh();
 
                     LORASI.ForeColor = mc_Red;
@@ -503,7 +502,7 @@ namespace QUAVENOR
                     break;
                 case 2:
                     PBWork.Tag = 0;
-                    PBWork.Value = Convert.ToInt32(PBWork.Maximum);
+                    PBWork.Value = PBWork.Maximum;
                     PBWork.Refresh();
 
                     LORASI.ForeColor = mc_Green;
@@ -524,10 +523,10 @@ namespace QUAVENOR
                     // The value wraps before it reaches Maximum, so it never runs past the
                     // end. With Maximum 100, 98 becomes 99, and then 99 becomes 1 instead of
                     // 100.
-                    if ((long)u >= PBWork.Maximum)
+                    if (u >= PBWork.Maximum)
                     {
                         u = 1;
-                    } // end if ((long)u >= PBWork.Maximum)
+                    } // end if (u >= PBWork.Maximum)
 
                     PBWork.Value = Convert.ToInt32(u);
                     PBWork.Refresh();
